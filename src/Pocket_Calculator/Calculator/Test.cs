@@ -142,12 +142,51 @@ namespace Calculator
             test(val == 2, "(((((((((100 + 50) - 145) * 20) / 5) % 6) ^ 4) 2nd root) sqrt) !) == 2");
         }
 
+        private void test_waiting_operands()
+        {
+            print_banner("Testing operands that wait for a later operator");
+            Calculator tester = new Calculator();
+
+            double val = tester.calculate("5 1 2 + 4 * + 3 -");
+            test(val == 14, "5 + ((1 + 2) * 4) - 3 == 14");
+
+            val = tester.calculate("2 3 sqrt +");
+            test(val == 2 + Math.Sqrt(3), "2 + sqrt 3 == 3.732050807568877");
+
+            val = tester.calculate("5");
+            test(val == 5, "5 on its own == 5");
+        }
+
         public void test_one_operator()
         {
             print_banner("Testing parsing one operation");
             Parser parser = new Parser();
             string ans = parser.to_reverse_polish("3 + 4");
             test(ans == "3 4 +", "3 + 4 parsed properly.");
+        }
+
+        private void test_precedence_and_parentheses()
+        {
+            print_banner("Testing parsing precedence and parentheses");
+            Parser parser = new Parser();
+
+            string ans = parser.to_reverse_polish("(1 + 2) * 3");
+            test(ans == "1 2 + 3 *", "(1 + 2) * 3 parsed properly.");
+
+            ans = parser.to_reverse_polish("1 + 2 * 3");
+            test(ans == "1 2 3 * +", "1 + 2 * 3 parsed properly.");
+
+            ans = parser.to_reverse_polish("10 - 4 - 3");
+            test(ans == "10 4 - 3 -", "10 - 4 - 3 groups from the left.");
+
+            ans = parser.to_reverse_polish("sqrt 16 + 1");
+            test(ans == "16 sqrt 1 +", "sqrt 16 + 1 parsed properly.");
+
+            ans = parser.to_reverse_polish("2 3 4 + *");
+            test(ans == "2 3 4 + *", "2 3 4 + * is RPN already, unchanged.");
+
+            ans = parser.to_reverse_polish("5 !");
+            test(ans == "5 !", "5 ! is RPN already, unchanged.");
         }
 
         public void run_tests()
@@ -162,7 +201,9 @@ namespace Calculator
             test_square_root();
             test_factorial();
             test_multiple_commands();
+            test_waiting_operands();
             test_one_operator();
+            test_precedence_and_parentheses();
         }
 
         private void print_banner(string message)

@@ -10,6 +10,8 @@ namespace Calculator
         public Calculator()
         {}
 
+        private static readonly string[] binary_symbols = { "+", "-", "*", "/", "%", "^", "root" };
+
         /////////////////////////////////////////////////////////////////////////
         // converts a string value into a double, returning true on success. //
         /////////////////////////////////////////////////////////////////////////
@@ -215,6 +217,7 @@ namespace Calculator
             //////////////////////////////////////////////////////////////////
             token_list.Reverse();
             Stack stack = new Stack(token_list);
+            Stack waiting = new Stack();
 
 
             ////////////////////////////////////////
@@ -232,6 +235,16 @@ namespace Calculator
 
                 bool two_doubles_present = pop_double(stack, out val_2);
 
+                //////////////////////////////////////////////////////////////////
+                // unless a binary operator comes next, val_1 waits for a later //
+                // operator and the next operand is looked at in its place.     //
+                //////////////////////////////////////////////////////////////////
+                if (two_doubles_present && stack.Count != 0 && Array.IndexOf(binary_symbols, stack.Peek()) == -1)
+                {
+                    waiting.Push(val_1);
+                    stack.Push(val_2);
+                    continue;
+                }
 
                 ////////////////////////////
                 // do the appropriate computation //
@@ -244,19 +257,17 @@ namespace Calculator
                 {
                     unary_operator(val_1, stack);
                 }
+
+                ////////////////////////////////////////////////////
+                // a waiting operand goes back before the result. //
+                ////////////////////////////////////////////////////
+                if (waiting.Count != 0)
+                {
+                    stack.Push(waiting.Pop());
+                }
             }
 
-            double return_val = 0;
-            object tmp_ref = stack.Pop();
-
-            try
-            {
-                return_val = (double)tmp_ref;
-            }
-            catch (InvalidCastException)
-            {
-                throw new InvalidCastException(tmp_ref + " is not a number.");
-            }
+            double return_val = pop_double(stack);
 
             return return_val;
         }
