@@ -31,8 +31,14 @@ namespace Calculator
           }
 
           List<string> tokens = split_tokens(expression);
+          int next = 1;
 
-          if ((tokens.Count > 1 && precedence(tokens[1]) > 0 && precedence(tokens[1]) < 4) || (tokens.Count > 0 && tokens[0] == "sqrt"))
+          while (next < tokens.Count && tokens[next] == "!")
+          {
+            ++next;
+          }
+
+          if ((tokens.Count > next && precedence(tokens[next]) > 0 && precedence(tokens[next]) < 4) || (tokens.Count > 0 && tokens[0] == "sqrt"))
           {
             return false;
           }

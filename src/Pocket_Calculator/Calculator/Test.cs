@@ -182,6 +182,9 @@ namespace Calculator
             ans = parser.to_reverse_polish("sqrt 16 + 1");
             test(ans == "16 sqrt 1 +", "sqrt 16 + 1 parsed properly.");
 
+            ans = parser.to_reverse_polish("3 ! + 2");
+            test(ans == "3 ! 2 +", "3 ! + 2 parsed properly.");
+
             ans = parser.to_reverse_polish("2 3 4 + *");
             test(ans == "2 3 4 + *", "2 3 4 + * is RPN already, unchanged.");
 
