@@ -163,7 +163,7 @@ namespace Calculator
                     return_val = Math.Pow(var_1, var_2);
                     break;
                 case "root":
-                    return_val = Math.Pow(var_1, 1 / (double)var_2);
+                    return_val = Math.Pow(var_1, 1 / var_2);
                     break;
                 default:
 
