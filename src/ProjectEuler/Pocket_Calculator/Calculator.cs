@@ -267,9 +267,7 @@ namespace Calculator
                 }
             }
 
-            double return_val = pop_double(stack);
-
-            return return_val;
+            return pop_double(stack);
         }
     }
 }
